@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class RotateFollow : MonoBehaviour {
+	public Transform target;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Copies only the target's world x rotation into local space and keeps y and z at zero.
+		this.transform.localEulerAngles = new Vector3( target.eulerAngles.x,0,0); 
+	}
+}
