@@ -200,11 +200,11 @@ public class CarParkGameRule : MonoBehaviour
                 {
                     // The level prefab is picked by the current level number, for example
                     // "Level/Level3", or "SchoolLevel/Level3" in school bus mode.
-                    levelCreator = Instantiate(Resources.Load("Level/Level" + Main.Sington().GetUserData().nowlevel)).GetComponent<EasyPrefabNode>();
+                    levelCreator = ((GameObject)Instantiate(Resources.Load("Level/Level" + Main.Sington().GetUserData().nowlevel))).GetComponent<EasyPrefabNode>();
                 }
                 else
                 {
-                    levelCreator = Instantiate(Resources.Load("SchoolLevel/Level" + Main.Sington().GetUserData().nowlevel)).GetComponent<EasyPrefabNode>();
+                    levelCreator = ((GameObject)Instantiate(Resources.Load("SchoolLevel/Level" + Main.Sington().GetUserData().nowlevel))).GetComponent<EasyPrefabNode>();
                 }
                 // AutoCreat is turned off and LoadAsset is called right away, so the level's nodes
                 // exist before the lists below are filled.
@@ -226,7 +226,7 @@ public class CarParkGameRule : MonoBehaviour
             // once.
             time = 1;
             checkPointManager = ((GameObject)Instantiate(Resources.Load("Level/FreeModeCheckPointManager"))).GetComponent<FreeModeCheckPointManager>();
-            levelCreator = Instantiate(Resources.Load("Level/Level_FreeMode")).GetComponent<EasyPrefabNode>();
+            levelCreator = ((GameObject)Instantiate(Resources.Load("Level/Level_FreeMode"))).GetComponent<EasyPrefabNode>();
             levelCreator.AutoCreat = false;
             levelCreator.LoadAsset();
             ToggleUserCarEnable(true, 0.5f);
@@ -234,7 +234,7 @@ public class CarParkGameRule : MonoBehaviour
         }
         else if (isCrareerMode)
         {
-            levelCreator = Instantiate(Resources.Load("Level/Level_Carrer")).GetComponent<EasyPrefabNode>();
+            levelCreator = ((GameObject)Instantiate(Resources.Load("Level/Level_Carrer"))).GetComponent<EasyPrefabNode>();
             levelCreator.AutoCreat = false;
             levelCreator.LoadAsset();
             freeMissionLevel = levelCreator.GetComponent<FreeMissionLevel>();

@@ -114,7 +114,7 @@ public class FreeMissionLevel : MonoBehaviour
                 // minMissionPositionDistance from every point already taken, so list order decides
                 // which points win.
                 if (!preMissions.Contains(this.passagerPointList[i]) &&!this.currentShowItems.Contains(this.passagerPointList[i])
-                    &&this.GetNearstOneDistance(this.passagerPointList[i], removeList) > minMissionPositionDistance)
+                    &&GetNearstOneDistance(this.passagerPointList[i], removeList) > minMissionPositionDistance)
                 {
                     removeList.Add(this.passagerPointList[i]);
                 }

@@ -11,7 +11,7 @@ public class LevelSelect : GameWindowInterface
 {
     public LevelListMaker maker;
     public string tableName = "LevelData";
-    public string containKeys = "School";
+    public string containKeys = "school";
     public bool isSchoolModePanel = false;
     public SelectType1 pageSelect;
     public Button[] prePageButtons;

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CarBackCameraDeal : MonoBehaviour
+{
+    public bool useAngel;
+}

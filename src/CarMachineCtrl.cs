@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CarMachineCtrl : MonoBehaviour
+{
+    public GameObject engineSmoke;
+}

@@ -1,0 +1,10 @@
+using DG.Tweening;
+using UnityEngine.SceneManagement;
+
+public static class ChangeScene
+{
+    public static void StartChange(string scene, float delay)
+    {
+        DOVirtual.DelayedCall(delay, () => SceneManager.LoadScene(scene));
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class EasyTrafficSystem : MonoBehaviour
+{
+    public Vector3 oldCarPosition;
+    public Vector3 oldCarAngle;
+}

@@ -1,0 +1,9 @@
+public class FinalPosition
+{
+    public enum PositionType
+    {
+        Money,
+        Oil,
+        CheckPoints
+    }
+}

@@ -1,0 +1,7 @@
+public static class GameConfiguration
+{
+    public static int GetNowUnLockStar()
+    {
+        return Main.Sington().GetUserData().nowStars;
+    }
+}

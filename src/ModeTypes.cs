@@ -1,0 +1,7 @@
+public enum ModeTypes
+{
+    minGame,
+    freeMode,
+    careerMode,
+    schoolBusMode
+}

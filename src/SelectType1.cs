@@ -1,0 +1,3 @@
+public class SelectType1 : PageSelect
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TimeFreezer : MonoBehaviour
+{
+    public void UnFreezeTime()
+    {
+        TimeManager.scale = 1;
+    }
+}

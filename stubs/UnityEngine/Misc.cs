@@ -1,0 +1,117 @@
+// Stand-in for the Unity engine's plain components and attributes (rendering, physics, audio, animation: values only).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public partial class Renderer : Component
+    {
+        Material mat;
+
+        public bool enabled { get; set; } = true;
+        public Material material { get { return mat ?? (mat = new Material { name = name }); } set { mat = value; } }
+        public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
+        public bool receiveShadows { get; set; } = true;
+    }
+
+    public partial class MeshRenderer : Renderer { }
+
+    public partial class Material : Object
+    {
+        public Color color { get; set; } = Color.white;
+    }
+
+    public partial class Light : Behaviour
+    {
+        public Color color { get; set; } = Color.white;
+        public float intensity { get; set; } = 1;
+    }
+
+    public partial class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+    }
+
+    public partial class Sprite : Object { }
+
+    public partial class AudioSource : Behaviour { }
+
+    public partial class Camera : Behaviour { }
+
+    public partial class Projector : Behaviour { }
+
+    public partial class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+    }
+
+    public partial class BoxCollider : Collider { }
+
+    public enum CollisionFlags { None = 0 }
+
+    public partial class CharacterController : Collider
+    {
+        public CollisionFlags Move(Vector3 motion)
+        {
+            transform.position += motion;
+            return CollisionFlags.None;
+        }
+    }
+
+    public partial class Rigidbody : Component
+    {
+        public Vector3 velocity { get; set; }
+        public Vector3 angularVelocity { get; set; }
+        public bool isKinematic { get; set; }
+    }
+
+    public partial class Animator : Behaviour
+    {
+        public string lastTrigger;
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+
+        public void SetTrigger(string name) { lastTrigger = name; }
+        public void SetBool(string name, bool value) { bools[name] = value; }
+        public bool GetBool(string name) { return bools.TryGetValue(name, out var v) && v; }
+    }
+
+    public static partial class Gizmos
+    {
+        public static Color color { get; set; }
+        public static void DrawSphere(Vector3 center, float radius) { }
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+    }
+
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+    public sealed partial class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
+
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public partial class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed partial class SerializeField : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed partial class HideInInspector : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed partial class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public partial class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
+
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public partial class SpaceAttribute : Attribute
+    {
+        public SpaceAttribute() { }
+        public SpaceAttribute(float height) { }
+    }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+}
