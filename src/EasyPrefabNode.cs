@@ -29,7 +29,7 @@ public class EasyPrefabNode : MonoBehaviour
             parents.RemoveRange(data.depth + 1, parents.Count - data.depth - 1);
             parents.Add(node);
             EasyPrefabExData exData = node.GetComponent<EasyPrefabExData>();
-            if (exData != null && data.exData != null)
+            if (exData != null)
             {
                 exData.SetExData(data.exData);
             }

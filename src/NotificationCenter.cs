@@ -47,7 +47,7 @@ public class NotificationCenter
             MethodInfo m = o == null ? null : o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (m != null)
             {
-                m.Invoke(o, m.GetParameters().Length == 1 ? new object[] { new Notification(sender) } : null);
+                m.Invoke(o, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 1 ? new object[] { new Notification(sender) } : null, null);
             }
         }
     }

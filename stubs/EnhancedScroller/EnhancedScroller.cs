@@ -12,7 +12,7 @@ namespace EnhancedUI.EnhancedScroller
 
         public void RefreshActive()
         {
-            foreach (var c in activeCellViews) c.SendMessage("RefreshCellView", SendMessageOptions.DontRequireReceiver);
+            foreach (var c in activeCellViews) c.SendMessage("RefreshCellView", null, SendMessageOptions.DontRequireReceiver);
         }
     }
 }

@@ -115,8 +115,6 @@ namespace UnityEngine
             if (b.live) { b.live = false; Call(b, "OnDisable"); }
         }
 
-        internal static void Wake(GameObject g) { Toggle(g, true); }
-
         // The object's activeInHierarchy changed to `on`: run messages on it and its active children.
         internal static void Toggle(GameObject g, bool on)
         {
@@ -201,9 +199,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow
+        None = 0, Return = 13, Escape = 27, Space = 32
     }
 
     public static partial class Debug
@@ -266,7 +262,6 @@ namespace UnityEngine
         public static bool HasKey(string key) { return d.ContainsKey(key); }
         public static void DeleteKey(string key) { d.Remove(key); }
         public static void DeleteAll() { d.Clear(); }
-        public static void Save() { }
     }
 }
 

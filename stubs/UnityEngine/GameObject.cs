@@ -23,10 +23,8 @@ namespace UnityEngine
         public Transform transform { get { return (Transform)comps[0]; } }
         public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public bool activeSelf { get { return self; } }
         public bool activeInHierarchy { get { return self && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -114,8 +112,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return Engine.scene.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
@@ -130,7 +126,6 @@ namespace UnityEngine
         public Transform transform { get { return go.transform; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
         public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
-        public bool CompareTag(string t) { return go.tag == t; }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
@@ -177,7 +172,6 @@ namespace UnityEngine
 
         public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.b == (object)this); }
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.b == (object)this && i.name == methodName); }
-        public bool IsInvoking(string methodName) { return Engine.invokes.Exists(i => i.b == (object)this && i.name == methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -187,7 +181,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopCoroutine(Coroutine routine) { if (routine != null) { routine.done = true; Engine.routines.Remove(routine); } }
         public void StopAllCoroutines() { Engine.routines.RemoveAll(c => c.owner == (object)this); }
     }
 }

@@ -56,7 +56,6 @@ namespace UnityEngine
         public float x, y, z;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0) { }
 
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
@@ -154,8 +153,6 @@ namespace UnityEngine
             float m = (float)Math.Sqrt(Dot(q, q));
             return new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
         }
-
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return Lerp(a, b, t); }
 
         public static float Angle(Quaternion a, Quaternion b)
         {
@@ -274,7 +271,6 @@ namespace UnityEngine
     {
         public float time, value, inTangent, outTangent;
 
-        public Keyframe(float time, float value) : this(time, value, 0, 0) { }
         public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
     }
 

@@ -6,10 +6,10 @@ namespace UnityEngine
 {
     public partial class Renderer : Component
     {
-        Material mat;
+        internal Material mat;
 
         public bool enabled { get; set; } = true;
-        public Material material { get { return mat ?? (mat = new Material { name = name }); } set { mat = value; } }
+        public Material material { get { return mat ?? (mat = new Material { name = name }); } }
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
         public bool receiveShadows { get; set; } = true;
     }
@@ -45,7 +45,6 @@ namespace UnityEngine
     public partial class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
     }
 
     public partial class BoxCollider : Collider { }
@@ -71,11 +70,10 @@ namespace UnityEngine
     public partial class Animator : Behaviour
     {
         public string lastTrigger;
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         public void SetTrigger(string name) { lastTrigger = name; }
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out var v) && v; }
     }
 
     public static partial class Gizmos

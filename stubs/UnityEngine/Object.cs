@@ -34,7 +34,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
         public static void Destroy(Object obj) { Kill(obj, true); }
-        public static void Destroy(Object obj, float t) { Kill(obj, true); }
         public static void DestroyImmediate(Object obj) { Kill(obj, true); }
 
         public static void DontDestroyOnLoad(Object target)
@@ -113,13 +112,13 @@ namespace UnityEngine
             }
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var copy = CopyGo(src, map);
-            foreach (var kv in map)
+            foreach (var kv in map.ToArray())
                 if (kv.Value is Component nc && !(nc is Transform))
                     foreach (var f in Fields(nc.GetType())) f.SetValue(nc, Map(f.GetValue(nc), map));
             copy.name = src.name + "(Clone)";
             if (parent != null) copy.transform.SetParent(parent, stays);
             if (pose) { copy.transform.position = pos; copy.transform.rotation = rot; }
-            if (copy.activeInHierarchy) Engine.Wake(copy);
+            if (copy.activeInHierarchy) Engine.Toggle(copy, true);
             return (Object)map[o];
         }
 
@@ -128,7 +127,6 @@ namespace UnityEngine
             var g = new GameObject(s.name);
             g.self = s.self;
             g.tag = s.tag;
-            g.layer = s.layer;
             var t = g.transform;
             t.lp = s.transform.lp; t.lr = s.transform.lr; t.ls = s.transform.ls;
             if (t is RectTransform rt && s.transform is RectTransform rs) { rt.sizeDelta = rs.sizeDelta; rt.anchoredPosition = rs.anchoredPosition; }
@@ -140,6 +138,7 @@ namespace UnityEngine
                 var n = (Component)Activator.CreateInstance(c.GetType(), true);
                 foreach (var f in Fields(c.GetType())) f.SetValue(n, f.GetValue(c));
                 if (c is Behaviour b) ((Behaviour)n).on = b.on;
+                if (n is Renderer r && r.mat != null) r.mat = (Material)Instantiate(r.mat);
                 g.Attach(n);
                 map[c] = n;
             }
@@ -164,7 +163,7 @@ namespace UnityEngine
             }
             var t = v.GetType();
             if (v is Events.UnityEventBase) return Activator.CreateInstance(t, true);
-            if (t.IsClass && t.IsSerializable && t.Assembly != typeof(object).Assembly)
+            if (t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly)
             {
                 if (map.TryGetValue(v, out var done)) return done;
                 var c = map[v] = memberwiseClone.Invoke(v, null);
@@ -225,5 +224,4 @@ namespace UnityEngine
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum Space { World, Self }
 }

@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine's Transform and RectTransform (hierarchy and TRS math).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public partial class Transform : Component, IEnumerable
+    public partial class Transform : Component
     {
         internal Vector3 lp, ls = Vector3.one;
         internal Quaternion lr = Quaternion.identity;
@@ -25,7 +24,6 @@ namespace UnityEngine
         public Transform root { get { return parent0 == null ? this : parent0.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public Transform parent { get { return parent0; } set { SetParent(value, true); } }
         public void SetParent(Transform p) { SetParent(p, true); }
@@ -61,9 +59,6 @@ namespace UnityEngine
             l.Insert(Mathf.Clamp(index, 0, l.Count), this);
         }
 
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
         public Transform Find(string n)
         {
             var t = this;
@@ -87,29 +82,14 @@ namespace UnityEngine
             return new Vector3(Div(x.x, ls.x), Div(x.y, ls.y), Div(x.z, ls.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+        // Self space, as Unity's defaults.
+        public void Translate(float x, float y, float z) { position += rotation * new Vector3(x, y, z); }
+        public void Rotate(float x, float y, float z) { lr = lr * Quaternion.Euler(x, y, z); }
 
-        public void Translate(Vector3 t) { Translate(t, Space.Self); }
-        public void Translate(Vector3 t, Space s) { position += s == Space.Self ? rotation * t : t; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Rotate(Vector3 e) { Rotate(e, Space.Self); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-
-        public void Rotate(Vector3 e, Space s)
-        {
-            var q = Quaternion.Euler(e);
-            if (s == Space.Self) lr = lr * q;
-            else rotation = q * rotation;
-        }
-
-        public void LookAt(Transform target) { LookAt(target.position); }
-        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        public void LookAt(Vector3 worldPosition)
         {
             var d = worldPosition - position;
-            if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, worldUp);
+            if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, Vector3.up);
         }
     }
 
