@@ -19,7 +19,7 @@ public class BusContainer : MonoBehaviour {
 	}
 
 	public DancePeople GetRandomInBusPerson(){
-		int index = Random.Range (0,inbusPersons.Count - 1);
+		int index = Random.Range (0,inbusPersons.Count);
 		DancePeople rtn = inbusPersons [index];
 		inbusPersons.RemoveAt (index);
 		return rtn;

@@ -953,8 +953,8 @@ public class CarParkGameRule : MonoBehaviour
             }
 
 
-            // A win always unlocks the next level, whether or not it has data.
-            Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlock = true;
+            // A win unlocks the next level; the last level has none.
+            Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1)?.isunlock = true;
 
             DOVirtual.DelayedCall(delayTime - 0.5f, () =>
             {

@@ -37,6 +37,11 @@ public class InGameTests
         }
     }
 
+    static void Near(Vector3 expected, Vector3 actual)
+    {
+        Assert.True(Vector3.Distance(expected, actual) < 1e-3f, expected + " != " + actual);
+    }
+
     static string Log(Action act)
     {
         var old = Console.Out;
@@ -67,8 +72,9 @@ public class InGameTests
         start.AddComponent<SetCarPositionNode>();
         start.transform.position = new Vector3(5, 0, 7);
         start.transform.eulerAngles = new Vector3(0, 90, 0);
-        Engine.AddResource(free ? "Level/Level_FreeMode" : school ? "SchoolLevel/Level1" : "Level/Level1", level);
-        Engine.AddResource("Level/FreeModeCheckPointManager", new GameObject("CheckPoints").AddComponent<FreeModeCheckPointManager>().gameObject);
+        Engine.AddResource(free ? "Level/Level_FreeMode" : (school ? "SchoolLevel/Level" : "Level/Level") + User.nowlevel, level);
+        if (free)
+            Engine.AddResource("Level/FreeModeCheckPointManager", new GameObject("CheckPoints").AddComponent<FreeModeCheckPointManager>().gameObject);
 
         ui = new GameObject("UI").AddComponent<CarParkUICtrl>();
         ui.gameObject.AddComponent<TimeFreezer>();
@@ -110,6 +116,7 @@ public class InGameTests
         rule.arrow = arrow;
         rule.levelText = T(rule, "LevelText");
         rule.RewordText = T(rule, "RewordText");
+        rule.freeModeUnLockTip = Child(rule, "FreeModeTip", false);
         rule.blackPanel = Child(rule, "Black").AddComponent<Image>();
         rule.blackPanel.gameObject.AddComponent<CanvasGroup>();
         rule.cameraList = new[] { "CarBack", "FristCamera", "Top" };
@@ -136,7 +143,7 @@ public class InGameTests
         // The bus's own camera setting replaces the follow camera's one of the same name.
         Assert.Equal("CarBack", cam.nowFollowData.name);
         Assert.Equal(20, cam.nowFollowData.distance);
-        Assert.Equal(new Vector3(25, 11, 7), cam.transform.position);
+        Near(new Vector3(-15, 11, 7), cam.transform.position);
     }
 
     [Fact]
@@ -211,6 +218,24 @@ public class InGameTests
         Assert.Equal(t, rule.time);
     }
 
+    [Fact]
+    public void ArrowFallsBackToTheMainTargetWhenNoOtherIsLeft()
+    {
+        Engine.Reset();
+        Build();
+        var other = new GameObject("Stop").AddComponent<MissionNode>();
+        other.isActive = true;
+        rule.ChangeToLookOther();
+        Run(1);
+        Assert.Same(other.transform, rule.arrow.lookTarget);
+        Assert.Equal(Color.red, rule.arrow.arrowRenderer.material.color);
+        other.isComplete = true;
+        Run(1);
+        Assert.Null(rule.arrow.lookTarget);
+        Assert.False(rule.arrowLookOther);
+        Assert.Equal(Color.green, rule.arrow.arrowRenderer.material.color);
+    }
+
     void Win(float time, int people)
     {
         rule.time = time;
@@ -239,9 +264,10 @@ public class InGameTests
     }
 
     [Fact]
-    public void WinBelowBestStarsPaysNoStarBonus()
+    public void WinOfTheLastLevelBelowBestStarsPaysNoStarBonus()
     {
         Engine.Reset();
+        User.nowlevel = 10;
         Build();
         rule.nowLevelData.nowStars = 3;
         int money = User.money;

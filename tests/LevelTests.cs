@@ -192,9 +192,9 @@ public class LevelTests
         var stop = Make<GetOnBusNode>("stop");
         stop.getInList.AddRange(new[] { "a", "b", "c" }.Select(s => Make<DancePeople>(s)));
         container.inbusPersons.AddRange(stop.getInList);
-        // Range(0, Count - 1): even the highest roll never picks the last one.
+        // The highest roll picks the last one.
         Engine.QueueRandom(0.99f);
-        Assert.Equal(stop.getInList[1], container.GetRandomInBusPerson());
+        Assert.Equal(stop.getInList[2], container.GetRandomInBusPerson());
         Assert.Equal(2, container.inbusPersons.Count);
 
         var animators = stop.getInList.Select(p => p.gameObject.AddComponent<Animator>()).ToArray();
