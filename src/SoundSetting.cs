@@ -3,10 +3,18 @@ using DarkTonic.MasterAudio;
 
 public static class SoundSetting
 {
-    // MasterAudio plays through its own sources, so there is none to return here.
+    static AudioSource source;
+
+    // Plays a sound effect and returns the source it plays on, one kept across scenes.
     public static AudioSource PlaySoundWithReturn(string soundName)
     {
+        if (source == null)
+        {
+            source = new GameObject("SoundEffect").AddComponent<AudioSource>();
+            Object.DontDestroyOnLoad(source.gameObject);
+        }
+        source.name = soundName;
         MasterAudio.PlaySound(soundName);
-        return null;
+        return source;
     }
 }
