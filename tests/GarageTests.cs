@@ -292,25 +292,6 @@ public class GarageTests
         Assert.Equal(1000, User().money);
     }
 
-    // Runs the action and the next frame; the loading scene's object goes on to the target.
-    static string SceneAfter(Action act)
-    {
-        UnityEngine.Events.UnityAction<Scene, LoadSceneMode> h = (s, m) =>
-        {
-            if (s.name == "Loading") new GameObject("Loading").AddComponent<Loading>();
-        };
-        SceneManager.sceneLoaded += h;
-        try
-        {
-            act();
-            Engine.Frame(0.1f);
-            return SceneManager.GetActiveScene().name;
-        }
-        finally
-        {
-            SceneManager.sceneLoaded -= h;
-        }
-    }
 
     // The school-mode level window, with a level icon template.
     static LevelSelect Levels(int perPage = 12)
@@ -351,8 +332,8 @@ public class GarageTests
         Assert.Equal(new[] { Color.white, Color.white, new Color(0.3f, 0.3f, 0.3f, 0) }, icons[0].stars.Select(s => s.color));
         Assert.Equal("1", icons[0].levelText.text);
 
-        Assert.Equal("Menu", SceneAfter(() => { SceneManager.LoadScene("Menu"); icons[1].OnClick(); }));
-        Assert.Equal("ingame", SceneAfter(() => icons[0].OnClick()));
+        Assert.Equal("Menu", LoadingScene.After(() => { SceneManager.LoadScene("Menu"); icons[1].OnClick(); }));
+        Assert.Equal("ingame", LoadingScene.After(() => icons[0].OnClick()));
         Assert.Equal(1, User().nowlevel);
         Assert.Equal(1, User().schoolLevel);
 
@@ -408,13 +389,13 @@ public class GarageTests
         Assert.Equal("SCENE1", map.sceneName.text);
 
         // A locked scene is chosen and shown locked, but never loads.
-        Assert.Equal("", SceneAfter(() => { b[1].OnClick(); b[1].OnClick(); }));
+        Assert.Equal("", LoadingScene.After(() => { b[1].OnClick(); b[1].OnClick(); }));
         Assert.Equal("scene2", User().nowScene);
         Assert.True(map.lockObj.activeSelf);
         Assert.Equal(new[] { false, true }, b.Select(x => x.outLine.gameObject.activeSelf));
 
-        Assert.Equal("", SceneAfter(() => b[0].OnClick()));
-        Assert.Equal("Garage", SceneAfter(() => b[0].OnClick()));
+        Assert.Equal("", LoadingScene.After(() => b[0].OnClick()));
+        Assert.Equal("Garage", LoadingScene.After(() => b[0].OnClick()));
     }
 
     [Fact]

@@ -296,27 +296,6 @@ public class InGameTests
         Assert.False(ad.gameObject.activeSelf);
     }
 
-    // Leaves through the loading scene, whose Loading object goes on to the target.
-    static string Leave(Action act)
-    {
-        UnityEngine.Events.UnityAction<Scene, LoadSceneMode> h = (s, m) =>
-        {
-            if (s.name == "Loading")
-                new GameObject("Loading").AddComponent<Loading>();
-        };
-        SceneManager.sceneLoaded += h;
-        try
-        {
-            act();
-            Assert.Equal("Loading", Application.loadedLevelName);
-            Engine.Frame(0.1f);
-        }
-        finally
-        {
-            SceneManager.sceneLoaded -= h;
-        }
-        return Application.loadedLevelName;
-    }
 
     [Theory]
     [InlineData(1, "Garage", 2)]
@@ -327,7 +306,7 @@ public class InGameTests
         Engine.Reset();
         Build();
         User.nowlevel = level;
-        Assert.Equal(scene, Leave(rule.OnNextLevel));
+        Assert.Equal(scene, LoadingScene.After(rule.OnNextLevel));
         Assert.Equal(nowlevel, User.nowlevel);
     }
 
@@ -337,10 +316,10 @@ public class InGameTests
         Engine.Reset();
         Build();
         rule.ShowPause();
-        Assert.Equal("Cover", Leave(rule.OnMenu));
+        Assert.Equal("Cover", LoadingScene.After(rule.OnMenu));
         Assert.Equal(1, Time.timeScale);
         Build();
-        Assert.Equal("ingame", Leave(rule.OnReset));
+        Assert.Equal("ingame", LoadingScene.After(rule.OnReset));
     }
 
     [Fact]
