@@ -121,9 +121,6 @@ public class InGameTests
         rule.blackPanel.gameObject.AddComponent<CanvasGroup>();
         rule.cameraList = new[] { "CarBack", "FristCamera", "Top" };
         rule.MusicList = new[] { "m1", "m2" };
-        // Free mode never loads level data, but DetactTime reads it: the scene's serialized value.
-        if (free)
-            rule.nowLevelData = Main.Sington().GetNowLevelData(1);
         go.SetActive(true);
         Run(1);
     }

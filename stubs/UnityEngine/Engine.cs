@@ -130,13 +130,17 @@ namespace UnityEngine
                 if (ch.gameObject.activeSelf && !ch.destroyed && (!on || g.activeInHierarchy)) Toggle(ch.gameObject, on);
         }
 
-        // Runs a routine until it yields; false when it has finished.
+        // Runs a routine until it yields; false when it has finished. As in Unity, an exception
+        // ends the routine with a logged error, and its caller goes on.
         internal static bool Step(Coroutine c)
         {
             while (c.stack.Count > 0)
             {
                 var e = c.stack.Peek();
-                if (!e.MoveNext()) { c.stack.Pop(); continue; }
+                bool more;
+                try { more = e.MoveNext(); }
+                catch (Exception x) { Debug.LogError(x); c.stack.Clear(); break; }
+                if (!more) { c.stack.Pop(); continue; }
                 var y = e.Current;
                 c.wait = null;
                 c.frame = frame;
