@@ -52,7 +52,12 @@ public class BusRoadInfo : MonoBehaviour
                 inBus.Add(p);
             }
             p.gameObject.SetActive(!getOn);
-            totalMissionPeopleCount++;
+            // One who leaves the bus was counted when boarding; a career station's walkers were
+            // never on board.
+            if (!(node is GetOffBusNode))
+            {
+                totalMissionPeopleCount++;
+            }
         }
         node.MissionComplete();
     }

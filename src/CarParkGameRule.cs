@@ -355,10 +355,10 @@ public class CarParkGameRule : MonoBehaviour
         }
 
         // In a normal school bus level, controls stay off at start until the engine is started
-        // with ToggleEngine.
+        // with ToggleEngine from the start button, shown after a second.
         if (ModeInfo.GetSington().IsInSchoolBusMode && !ModeInfo.GetSington().IsInFreeMode && !ModeInfo.GetSington().IsInCareerMode)
         {
-            CarControl = false;
+            StartBusUIShow();
         }
        
 
@@ -1132,6 +1132,7 @@ public class CarParkGameRule : MonoBehaviour
     public void OnNextLevel()
     {
         StorePosition();
+        TimeManager.scale = 1;
         // After the last level, go back to the cover. If the next level is in another scene, go to
         // scene select. Otherwise move to the next level through the garage.
         if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) == null)

@@ -10,6 +10,27 @@ public class GetOnBusNode : MissionNode
         NotificationCenter.DefaultCenter.AddObserver(this, "ParkComplete");
     }
 
+    // A stop's park areas stay off until its turn, as a career station's does.
+    public override void MissionInit()
+    {
+        base.MissionInit();
+        ToggleParkAreas(this, isActive);
+    }
+
+    public override void MissionStart()
+    {
+        ToggleParkAreas(this, true);
+        base.MissionStart();
+    }
+
+    public static void ToggleParkAreas(MissionNode stop, bool flag)
+    {
+        foreach (ParkArea area in stop.GetComponentsInChildren<ParkArea>(true))
+        {
+            UnlockTypePanel.ToggleOjectActive(area, flag);
+        }
+    }
+
     void ParkComplete(NotificationCenter.Notification note)
     {
         if (isActive && note.sender.GetComponentInParent<GetOnBusNode>() == this)

@@ -34,7 +34,9 @@ public class SmoothFollow : MonoBehaviour
         {
             return;
         }
-        transform.position = target.position - target.forward * nowFollowData.distance + Vector3.up * nowFollowData.height;
+        CarBackCameraDeal deal = GetComponent<CarBackCameraDeal>();
+        float height = deal != null ? deal.Height(nowFollowData) : nowFollowData.height;
+        transform.position = target.position - target.forward * nowFollowData.distance + Vector3.up * height;
         transform.LookAt(target.position);
     }
 }

@@ -149,8 +149,7 @@ public class InGameTests
         Engine.Reset();
         Build(school: true);
         Assert.False(rule.CarControl);
-        rule.StartBusUIShow();
-        Run(1.1f);
+        Run(0.2f);
         Assert.True(ui.startBusButton.gameObject.activeSelf);
         rule.ToggleEngine(true);
         Assert.True(rule.userCar.GetComponent<CarMachineCtrl>().engineSmoke.activeSelf);
@@ -308,7 +307,7 @@ public class InGameTests
     }
 
     [Fact]
-    public void MenuAndResetLeaveAtNormalTimeScale()
+    public void MenuResetAndNextLevelLeaveAtNormalTimeScale()
     {
         Engine.Reset();
         Build();
@@ -317,6 +316,10 @@ public class InGameTests
         Assert.Equal(1, Time.timeScale);
         Build();
         Assert.Equal("ingame", LoadingScene.After(rule.OnReset));
+        Build();
+        rule.ShowPause();
+        LoadingScene.After(rule.OnNextLevel);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -382,8 +385,16 @@ public class InGameTests
         rule.ChangeCameraByName(ui.cameraButtons[0].gameObject);
         Assert.Equal("Top", cam.nowFollowData.name);
         Assert.Null(back.GetComponent<Image>().sprite);
+        // 45 degrees: a back view is as high above the bus as behind it; other views keep theirs.
         rule.ChangeBackCameraAngle45();
-        Assert.True(cam.GetComponent<CarBackCameraDeal>().useAngel);
+        Run(0.1f);
+        Near(new Vector3(-5, 8, 7), cam.transform.position);
+        rule.ChangeCameraByName(back.gameObject);
+        Run(0.1f);
+        Near(new Vector3(-5, 13, 7), cam.transform.position);
+        rule.ChangeBackCameraAngle0();
+        Run(0.1f);
+        Near(new Vector3(-5, 8, 7), cam.transform.position);
     }
 
     [Fact]

@@ -213,33 +213,44 @@ public class LevelTests
     }
 
     [Fact]
-    public void Level_BuiltFromNodeData_StopCompletesWhenParkedAndEndsWithMissionComplete()
+    public void Level_BuiltFromNodeData_StopsOpenInTurnCountEachPassengerOnceAndEndWithMissionComplete()
     {
         Engine.Reset();
         var stopPrefab = Make<GetOnBusNode>("stop");
         stopPrefab.getInList.Add(Make<DancePeople>("kid", stopPrefab.transform));
+        var places = Make<PeoplePositions>("places");
+        places.emptyGetOffPosition.Add(Make<BoxCollider>("spot", places.transform, 3).transform);
         Engine.AddResource("Node/Stop", stopPrefab.gameObject);
+        Engine.AddResource("Node/Drop", Make<GetOffBusNode>("drop").gameObject);
+        Engine.AddResource("Node/Places", places.gameObject);
         Engine.AddResource("Node/Area", Area().gameObject);
         Engine.AddResource("Node/End", Make<PostNotificationNode>("end").gameObject);
         var level = Make<EasyPrefabNode>("level");
         level.nodeList.Add(Data("Node/Stop", 0, 10));
         level.nodeList.Add(Data("Node/Area", 1, 5));
+        level.nodeList.Add(Data("Node/Drop", 0, 30));
+        level.nodeList.Add(Data("Node/Area", 1, 0));
+        level.nodeList.Add(Data("Node/Places", 1, 0));
         level.nodeList.Add(Data("Node/End", 0, 0, new EasyPrefabsStringData { Name = "notificationMessage", type = "System.String", value = "MissionComplete" }));
         var heard = Make<Listener>("heard");
         NotificationCenter.DefaultCenter.AddObserver(heard, "MissionComplete");
         Engine.Frame(0.1f); // AutoCreat: Start builds the level and starts its first node
 
         var stop = level.GetComponentInChildren<GetOnBusNode>();
-        var area = level.GetComponentInChildren<ParkArea>();
+        var areas = level.GetComponentsInChildren<ParkArea>(true);
         var end = level.GetComponentInChildren<PostNotificationNode>();
-        Assert.Equal(stop.transform, area.transform.parent);
-        Assert.Equal(15, area.transform.position.z);
+        Assert.Equal(stop.transform, areas[0].transform.parent);
+        Assert.Equal(15, areas[0].transform.position.z);
         Assert.Equal(level.transform, end.transform.parent);
         Assert.Equal("MissionComplete", end.notificationMessage);
         Assert.True(stop.isActive);
+        // From its Start on, the drop-off's area stays off until its turn.
+        Engine.Frame(0.1f);
+        Assert.False(areas[1].gameObject.activeSelf);
 
         var bus = Bus();
-        area.center.SendMessage("OnTriggerEnter", bus);
+        var info = bus.GetComponentInParent<BusRoadInfo>();
+        areas[0].center.SendMessage("OnTriggerEnter", bus);
         Engine.Frame(0.3f);
         Engine.Frame(0.3f); // parked: the kid starts walking to the bus
         Assert.False(stop.isComplete);
@@ -247,7 +258,18 @@ public class LevelTests
         var kid = stop.getInList.Single();
         Assert.False(kid.gameObject.activeSelf);
         Assert.Equal(kid, BusContainer.GetSington().inbusPersons.Single());
-        Assert.Equal(1, bus.GetComponentInParent<BusRoadInfo>().totalMissionPeopleCount);
+        Assert.Equal(1, info.totalMissionPeopleCount);
+        Assert.True(areas[1].gameObject.activeSelf);
+
+        areas[1].center.SendMessage("OnTriggerEnter", bus);
+        Engine.Frame(0.3f);
+        Engine.Frame(0.3f);
+        info.SkipWalk();
+        // The kid gets off at the stop's get-off point and is not counted again.
+        Assert.True(kid.gameObject.activeSelf);
+        Assert.Equal(new Vector3(3, 0, 30), kid.transform.position);
+        Assert.Empty(BusContainer.GetSington().inbusPersons);
+        Assert.Equal(1, info.totalMissionPeopleCount);
         Assert.Equal(end, heard.heard.Single());
     }
 
@@ -271,6 +293,5 @@ public class LevelTests
         Assert.True(rider.gameObject.activeSelf);
         Assert.Equal(20, rider.transform.position.x);
         Assert.Empty(BusContainer.GetSington().inbusPersons);
-        Assert.Equal(1, info.totalMissionPeopleCount);
     }
 }
