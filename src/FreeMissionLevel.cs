@@ -141,7 +141,8 @@ public class FreeMissionLevel : MonoBehaviour
                 ToggleOjectActive(ref item, true);
 
                 // The item is passed by ref because a completed node is replaced by a fresh prefab
-                // instance, and the list must hold the new object.
+                // instance, and both lists must hold the new object.
+                passagerPointList[passagerPointList.IndexOf(removeList[i])] = item;
                 removeList[i] = item;
             }
 

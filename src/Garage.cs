@@ -528,6 +528,7 @@ public class Garage : ZallalinComponent {
         //实现解锁车辆的方法
         //车辆拥有属性
         GetNowCar().isunlock = true;
+        NotificationCenter.DefaultCenter.PostNotification(this, "FreshButtonState");
       
         FreashPage();
         MasterAudio.PlaySound("Buy");

@@ -153,6 +153,7 @@ public class LevelSelect : GameWindowInterface
     {
         for (int i = 0; i < buttons.Length; i++)
         {
+            buttons[i].interactable = interactable;
         }
     }
     #endregion

@@ -95,6 +95,10 @@ public class RestorePurchaseCheck : MonoBehaviour
 
         if (useModeData)
         {
+            if (ZallalinSDK.Instance().CheckRestoreItem(modeBuyKey))
+            {
+                ModeInfo.GetSington().UnlockFreeMode = true;
+            }
         }
     }
 }

@@ -55,6 +55,7 @@ public class UnlockTypePanel : ZallalinComponent
     {
         if (ZallalinSDK.Instance().CheckRestoreItem(item.purchaseId))
         {
+            Main.SellUnlockItems(item);
             onUnlocked();
         }
     }

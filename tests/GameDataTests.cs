@@ -58,7 +58,7 @@ public class GameDataTests
 
     static string Restore()
     {
-        new GameObject().AddComponent<RestorePurchaseCheck>();
+        new GameObject().AddComponent<RestorePurchaseCheck>().useModeData = true;
         Engine.Frame(0.1f);
         return string.Join(",", GDEDataExtensions.GetDataList<GDECarData>().FindAll(c => c.isunlock).ConvertAll(c => c.Key));
     }
@@ -68,6 +68,7 @@ public class GameDataTests
     {
         Engine.Reset();
         Assert.Equal("bus1", Restore());
+        Assert.False(ModeInfo.GetSington().UnlockFreeMode);
     }
 
     [Fact]
@@ -75,6 +76,8 @@ public class GameDataTests
     {
         Engine.Reset();
         ZallalinSDK.Instance().restorable.Add("bus6_pack");
+        ZallalinSDK.Instance().restorable.Add("casual_0.99");
         Assert.Equal("bus1,bus6,bus7,bus8", Restore());
+        Assert.True(ModeInfo.GetSington().UnlockFreeMode);
     }
 }

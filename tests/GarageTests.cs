@@ -109,6 +109,10 @@ public class GarageTests
         Assert.True(panel.dollarButton.activeSelf);
         panel.OnDollarUnlock();
         Assert.False(Car("bus6").isunlock);
+        ZallalinSDK.Instance().restorable.Add("bus6_pack");
+        panel.OnDollarUnlock();
+        Assert.True(Car("bus6").isunlock);
+        Assert.Equal(0, Car("bus6").unLockItem.goodCount);
 
         g.BuyCarDragEnd(4);
         panel.OnWatchUnlock();
@@ -227,6 +231,10 @@ public class GarageTests
 
         view.DragEnd(0);
         Assert.Equal(0, g.nowCar);
+        g.BuyCarDragEnd(1);
+        User().money = 500;
+        g.unlockTypePanel.OnCoinUnlock();
+        Assert.False(buttons[1].lockObj.activeSelf);
     }
 
     // A shop row of wheels built from a template entry.
@@ -310,7 +318,8 @@ public class GarageTests
         icon.stars = Enumerable.Range(0, 3).Select(i => Child(icon).AddComponent<Image>()).ToArray();
         ls.maker.template = icon.gameObject;
         ls.pageSelect = ls.Page = Make<SelectType1>();
-        ls.prePageButtons = ls.nextPageButtons = new Button[0];
+        ls.prePageButtons = new[] { Make<Button>() };
+        ls.nextPageButtons = new[] { Make<Button>() };
         go.SetActive(true);
         Engine.Frame(0.1f);
         return ls;
@@ -349,6 +358,8 @@ public class GarageTests
         var ls = Levels(2);
         Assert.Equal(3, ls.pageSelect.maxPage);
         Assert.Equal(2, ls.pageSelect.nowPage);
+        Assert.True(ls.prePageButtons[0].interactable);
+        Assert.False(ls.nextPageButtons[0].interactable);
 
         User().schoolLevel = 9;
         Assert.Equal(2, Levels(2).pageSelect.nowPage);
@@ -460,15 +471,15 @@ public class GarageTests
     }
 
     [Fact]
-    public void ModeUnlockStateItems_ShowEachModesStateItems_SharedShowWins()
+    public void ModeButtons_ShowEachModesStateItems_SharedShowWins_OnlyAnOpenModeStarts()
     {
         Engine.Reset();
         var items = Make<ModeUnlockStateItems>();
         var open = Make<ModeSelectBaseButton>("open", items.transform);
         var locked = Make<ModeSelectBaseButton>("locked", items.transform);
+        locked.mode = ModeTypes.freeMode;
         open.transform.position = new Vector3(5, 0, 0);
         GameObject shared = new GameObject(), openLock = new GameObject(), lockedOpen = new GameObject();
-        open.isUnlock = true;
         open.hasUnLockStateItems.Add(shared);
         open.lockStateItems.Add(openLock);
         locked.hasUnLockStateItems.Add(lockedOpen);
@@ -478,8 +489,18 @@ public class GarageTests
         Engine.Frame(0.1f);
         Assert.Equal(new[] { true, false, false }, new[] { shared, openLock, lockedOpen }.Select(o => o.activeSelf));
 
-        locked.isUnlock = true;
+        // A locked mode's click does nothing; once unlocked it becomes the only current mode.
+        var mode = ModeInfo.GetSington();
+        locked.OnClick();
+        Assert.False(mode.IsInFreeMode);
+        Assert.NotEqual("Loading", SceneManager.GetActiveScene().name);
+        mode.UnlockFreeMode = true;
         Engine.Frame(0.1f);
         Assert.Equal(new[] { true, false, true }, new[] { shared, openLock, lockedOpen }.Select(o => o.activeSelf));
+        Assert.Equal("ingame", LoadingScene.After(locked.OnClick));
+        Assert.Equal("FreeMode", mode.GetCurrentModeKey());
+        Assert.True(mode.HasEnterFreeMode);
+        open.OnClick();
+        Assert.Equal("", mode.GetCurrentModeKey());
     }
 }

@@ -65,6 +65,17 @@ public class LevelTests
         Assert.Equal(new[] { points[3] }, level.currentShowItems);
         Assert.Equal(new[] { points[2] }, level.preMissions);
         Assert.Equal(1, level.currentFinishCount);
+
+        // A finished point shown again is a fresh copy, which both lists hold.
+        level.missionNodePrefab = Make<GetOnAndOffBusNode>("prefab");
+        points[2].isComplete = points[3].isComplete = true;
+        level.ShowNextMissions(new Vector3(400, 0, 0), true);
+        var copy = level.passagerPointList[2];
+        Assert.NotSame(points[2], copy);
+        Assert.Equal(new[] { points[0], copy }, level.currentShowItems);
+        level.ShowNextMissions(new Vector3(200, 0, 0), true);
+        Assert.Equal(new[] { copy }, level.preMissions);
+        Assert.Equal(new[] { points[0] }, level.currentShowItems);
     }
 
     [Fact]
