@@ -954,7 +954,10 @@ public class CarParkGameRule : MonoBehaviour
 
 
             // A win unlocks the next level; the last level has none.
-            Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1)?.isunlock = true;
+            if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) != null)
+            {
+                Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlock = true;
+            }
 
             DOVirtual.DelayedCall(delayTime - 0.5f, () =>
             {

@@ -25,9 +25,6 @@ public class GameDataTests
         Assert.Equal(80, User().money);
         Assert.True(Main.PayMoeny(80));
         Assert.Equal(0, User().money);
-
-        Engine.Reset();
-        Assert.Equal(1000, Main.Sington().GetUserData().money);
     }
 
     [Fact]

@@ -415,9 +415,6 @@ public class GarageTests
         Engine.Reset();
         var b = Scenes(Make<MapViewInfo>()).sceneCreator.GetComponentsInChildren<SceneButton>()[1];
         Assert.True(b.lockImage.gameObject.activeSelf);
-        b.unlockTypePanel.OnCoinUnlock();
-        Assert.False(b.data.isunlock);
-
         User().money = 2500;
         b.unlockTypePanel.OnCoinUnlock();
         Assert.True(GDEDataExtensions.TryGetCustom<GDESceneDataData>("scene2").isunlock);

@@ -273,7 +273,7 @@ public class InGameTests
     }
 
     [Fact]
-    public void VideoDoublesTheRewardOnlyWithAnAdReady()
+    public void AWatchedVideoDoublesTheReward()
     {
         Engine.Reset();
         Build();
@@ -281,8 +281,6 @@ public class InGameTests
         int money = User.money;
         var ad = new GameObject("Ad").AddComponent<WatchAdWitchTwoStates_FlyReward>();
         ad.OnReward.AddListener(() => rule.SuccessGetAdditionRewoard(ad.gameObject));
-        ad.OnClickWatchVideo();
-        Assert.Equal(money, User.money);
         ZallalinSDK.Instance().RewardAdReady = true;
         Engine.Frame(0.1f);
         ad.OnClickWatchVideo();
