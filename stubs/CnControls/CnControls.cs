@@ -36,7 +36,7 @@ namespace CnControls
         }
     }
 
-    public class SimpleJoystick : MonoBehaviour, IPointerUpHandler, IPointerDownHandler, IDragHandler
+    public class SimpleJoystick : MonoBehaviour, IPointerDownHandler, IDragHandler
     {
         public string HorizontalAxisName = "Horizontal";
         public string VerticalAxisName = "Vertical";
@@ -67,43 +67,16 @@ namespace CnControls
             HorizintalAxis.Value = Mathf.Clamp((e.position.x - start.x) / MovementRange, -1, 1);
             VerticalAxis.Value = Mathf.Clamp((e.position.y - start.y) / MovementRange, -1, 1);
         }
-
-        public void OnPointerUp(PointerEventData e)
-        {
-            HorizintalAxis.Value = VerticalAxis.Value = 0;
-        }
     }
 
-    public class DpadAxis : MonoBehaviour, IPointerDownHandler
+    public class DpadAxis : MonoBehaviour
     {
-        public string AxisName;
-        public float AxisMultiplier;
         public int LastFingerId { get; private set; } = -1;
-        VirtualAxis axis;
-
-        // The axis is made on first press, when AxisName is surely set.
-        public void OnPointerDown(PointerEventData e)
-        {
-            if (axis == null) CnInputManager.RegisterVirtualAxis(axis = new VirtualAxis(AxisName));
-            LastFingerId = 0;
-            axis.Value = AxisMultiplier;
-        }
 
         public void TryRelease(int fingerId)
         {
-            if (fingerId != LastFingerId || axis == null) return;
+            if (fingerId != LastFingerId) return;
             LastFingerId = -1;
-            axis.Value = 0;
-        }
-
-        protected void OnEnable()
-        {
-            if (axis != null) CnInputManager.RegisterVirtualAxis(axis);
-        }
-
-        protected void OnDisable()
-        {
-            CnInputManager.UnregisterVirtualAxis(axis);
         }
     }
 }

@@ -22,15 +22,12 @@ namespace UnityEngine
         internal static string sceneName = "";
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-        public static bool QuitRequested;
         public static event Action<float> Ticked;
         public static event Action Cleared;
 
         public static void Frame(float seconds)
         {
             frame++;
-            Time.unscaledDeltaTime = seconds;
-            Time.unscaledTime += seconds;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
             down = pressed;
@@ -53,7 +50,7 @@ namespace UnityEngine
                 if (b.started && !b.destroyed && b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update");
             foreach (var c in routines.ToArray())
             {
-                if (c.done || c.frame >= frame || c.until > Time.time || c.wait != null && !c.wait.done) continue;
+                if (c.done || c.frame >= frame) continue;
                 if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy || !Step(c)) { c.done = true; routines.Remove(c); }
             }
             down.Clear();
@@ -73,10 +70,9 @@ namespace UnityEngine
             pressed.Clear();
             down.Clear();
             PlayerPrefs.DeleteAll();
-            Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0;
+            Time.time = Time.deltaTime = 0;
             Time.timeScale = 1;
             sceneName = "";
-            QuitRequested = false;
             Cleared?.Invoke();
         }
 
@@ -142,11 +138,8 @@ namespace UnityEngine
                 catch (Exception x) { Debug.LogError(x); c.stack.Clear(); break; }
                 if (!more) { c.stack.Pop(); continue; }
                 var y = e.Current;
-                c.wait = null;
                 c.frame = frame;
                 if (y is IEnumerator n) { c.stack.Push(n); continue; }
-                if (y is WaitForSeconds w) c.until = Time.time + w.seconds;
-                if (y is Coroutine other && !other.done) c.wait = other;
                 return true;
             }
             c.done = true;
@@ -180,8 +173,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static float timeScale { get; set; } = 1;
     }
 
@@ -191,7 +182,6 @@ namespace UnityEngine
 
         static float Next() { return Engine.randoms.Count > 0 ? Engine.randoms.Dequeue() : (float)rng.NextDouble(); }
 
-        public static float value { get { return Next(); } }
         public static float Range(float min, float max) { return min + Next() * (max - min); }
         public static int Range(int min, int max) { return max <= min ? min : Math.Min(min + (int)(Next() * (max - min)), max - 1); }
     }
@@ -203,15 +193,13 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Return = 13, Escape = 27, Space = 32
+        Escape = 27
     }
 
     public static partial class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Log(message); }
-        public static void LogWarning(object message, Object context) { Log(message); }
         public static void LogError(object message) { Log("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
     }
@@ -219,13 +207,11 @@ namespace UnityEngine
     public static partial class Screen
     {
         public static int width { get { return 1280; } }
-        public static int height { get { return 720; } }
     }
 
     public static partial class Application
     {
         public static string loadedLevelName { get { return Engine.sceneName; } }
-        public static void Quit() { Engine.QuitRequested = true; }
     }
 
     public static partial class Resources
@@ -263,8 +249,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { d[key] = value; }
         public static void SetFloat(string key, float value) { d[key] = value; }
         public static void SetString(string key, string value) { d[key] = value; }
-        public static bool HasKey(string key) { return d.ContainsKey(key); }
-        public static void DeleteKey(string key) { d.Remove(key); }
         public static void DeleteAll() { d.Clear(); }
     }
 }

@@ -89,7 +89,6 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
@@ -155,8 +154,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled { get { return on && go.activeInHierarchy; } }
     }
 
     public partial class MonoBehaviour : Behaviour
@@ -170,9 +167,6 @@ namespace UnityEngine
             Engine.invokes.Add(new Engine.Inv { b = this, name = methodName, at = Time.time + time, rate = repeatRate });
         }
 
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.b == (object)this); }
-        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.b == (object)this && i.name == methodName); }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             var c = new Coroutine { owner = this, frame = Engine.frame };
@@ -180,7 +174,5 @@ namespace UnityEngine
             if (Engine.Step(c)) Engine.routines.Add(c);
             return c;
         }
-
-        public void StopAllCoroutines() { Engine.routines.RemoveAll(c => c.owner == (object)this); }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's plain components and attributes (rendering, physics, audio, animation: values only).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -8,7 +7,6 @@ namespace UnityEngine
     {
         internal Material mat;
 
-        public bool enabled { get; set; } = true;
         public Material material { get { return mat ?? (mat = new Material { name = name }); } }
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
         public bool receiveShadows { get; set; } = true;
@@ -24,28 +22,20 @@ namespace UnityEngine
     public partial class Light : Behaviour
     {
         public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1;
     }
 
     public partial class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
     public partial class Sprite : Object { }
 
     public partial class AudioSource : Behaviour { }
 
-    public partial class Camera : Behaviour { }
-
     public partial class Projector : Behaviour { }
 
-    public partial class Collider : Component
-    {
-        public bool enabled { get; set; } = true;
-    }
+    public partial class Collider : Component { }
 
     public partial class BoxCollider : Collider { }
 
@@ -64,23 +54,19 @@ namespace UnityEngine
     {
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
-        public bool isKinematic { get; set; }
     }
 
     public partial class Animator : Behaviour
     {
         public string lastTrigger;
-        public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         public void SetTrigger(string name) { lastTrigger = name; }
-        public void SetBool(string name, bool value) { bools[name] = value; }
     }
 
     public static partial class Gizmos
     {
         public static Color color { get; set; }
         public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
@@ -97,19 +83,9 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed partial class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public partial class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public partial class SpaceAttribute : Attribute
-    {
-        public SpaceAttribute() { }
-        public SpaceAttribute(float height) { }
-    }
 }
 
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+    public enum ShadowCastingMode { Off, On }
 }

@@ -22,16 +22,10 @@ namespace UnityEngine
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-        public static Object Instantiate(Object original) { return Clone(original, null, false, default, default); }
-        public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false, default, default); }
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) { return Clone(original, parent, worldPositionStays, default, default); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, true, position, rotation, true); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone(original, parent, true, position, rotation, true); }
+        public static Object Instantiate(Object original) { return Clone(original, default, default); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation, true); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
         public static void Destroy(Object obj) { Kill(obj, true); }
         public static void DestroyImmediate(Object obj) { Kill(obj, true); }
@@ -101,7 +95,7 @@ namespace UnityEngine
             Engine.scene.Remove(g);
         }
 
-        static Object Clone(Object o, Transform parent, bool stays, Vector3 pos, Quaternion rot, bool pose = false)
+        static Object Clone(Object o, Vector3 pos, Quaternion rot, bool pose = false)
         {
             var src = o as GameObject ?? (o as Component)?.gameObject;
             if (src == null)
@@ -116,7 +110,6 @@ namespace UnityEngine
                 if (kv.Value is Component nc && !(nc is Transform))
                     foreach (var f in Fields(nc.GetType())) f.SetValue(nc, Map(f.GetValue(nc), map));
             copy.name = src.name + "(Clone)";
-            if (parent != null) copy.transform.SetParent(parent, stays);
             if (pose) { copy.transform.position = pos; copy.transform.rotation = rot; }
             if (copy.activeInHierarchy) Engine.Toggle(copy, true);
             return (Object)map[o];
@@ -211,16 +204,8 @@ namespace UnityEngine
     {
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal MonoBehaviour owner;
-        internal float until;
         internal int frame;
-        internal Coroutine wait;
         internal bool done;
-    }
-
-    public partial class WaitForSeconds
-    {
-        internal float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
