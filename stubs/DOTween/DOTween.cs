@@ -6,16 +6,17 @@ using UnityEngine;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public enum LoopType { Restart, Yoyo }
-    public enum Ease { Linear, InOutSine }
+    public enum LoopType { Yoyo }
+    public enum Ease { InOutSine }
 
     public class Tween
     {
         internal object id;
         internal TweenCallback onComplete;
         internal int loops = 1;
-        internal LoopType loopType;
-        internal Ease ease;
+        // Unset: one way per loop, linear.
+        internal LoopType? loopType;
+        internal Ease? ease;
         internal bool unscaled;
         internal float duration, time;
 
