@@ -16,6 +16,12 @@ public class SmoothFollow : MonoBehaviour
     public Transform target;
     public List<FollowData> followDatas = new List<FollowData>();
     public FollowData nowFollowData = new FollowData();
+    CarBackCameraDeal deal;
+
+    void Start()
+    {
+        deal = GetComponent<CarBackCameraDeal>();
+    }
 
     public void ChangeCameraByName(string cameraName)
     {
@@ -34,7 +40,6 @@ public class SmoothFollow : MonoBehaviour
         {
             return;
         }
-        CarBackCameraDeal deal = GetComponent<CarBackCameraDeal>();
         float height = deal != null ? deal.Height(nowFollowData) : nowFollowData.height;
         transform.position = target.position - target.forward * nowFollowData.distance + Vector3.up * height;
         transform.LookAt(target.position);
