@@ -187,6 +187,7 @@ public class CarParkGameRule : MonoBehaviour
         NotificationCenter.DefaultCenter.AddObserver(this, "OnBusUIShow");
 
         NotificationCenter.DefaultCenter.AddObserver(this, "OffBusUIShow");
+        NotificationCenter.DefaultCenter.AddObserver(this, "OutSide");
 
 
 
@@ -462,6 +463,11 @@ public class CarParkGameRule : MonoBehaviour
     {
         arrow.ChangeColor(Color.green);
         arrowLookOther = false;
+    }
+
+    void OutSide()
+    {
+        CarDead();
     }
 
     public void CarDead()

@@ -9,9 +9,9 @@ using Xunit;
 
 public class InGameTests
 {
-    CarParkGameRule rule;
-    CarParkUICtrl ui;
-    SmoothFollow cam;
+    internal CarParkGameRule rule;
+    internal CarParkUICtrl ui;
+    internal SmoothFollow cam;
     InGameMission mission;
 
     static GDEUserDataData User { get { return Main.Sington().GetUserData(); } }
@@ -29,7 +29,7 @@ public class InGameTests
         return Child(parent, name).AddComponent<Text>();
     }
 
-    static void Run(float seconds)
+    internal static void Run(float seconds)
     {
         for (float t = 0; t < seconds - 1e-3f; t += 0.1f)
         {
@@ -52,7 +52,7 @@ public class InGameTests
     }
 
     // The in-game scene as its scene file holds it, with the bus and level prefabs it loads.
-    void Build(bool school = false, bool free = false)
+    internal void Build(bool school = false, bool free = false)
     {
         SceneManager.LoadScene("ingame");
         ModeInfo.GetSington().IsInSchoolBusMode = school;

@@ -8,12 +8,6 @@ using UnityEngine.Rendering;
 using UnityEngine.UI;
 using Xunit;
 
-public class OutSideReceiver : MonoBehaviour
-{
-    public int count;
-    void OutSide() { count++; }
-}
-
 public class RewardsAndSceneTests
 {
     static GDEUserDataData User { get { return Main.Sington().GetUserData(); } }
@@ -414,17 +408,26 @@ public class RewardsAndSceneTests
     }
 
     [Fact]
-    public void OutSideTriger_OnlyPlayerTagPostsOutSide()
+    public void OutSideTriger_OnlyThePlayerLeavingTheMapEndsTheLevelInAnAccident()
     {
         Engine.Reset();
+        var level = new InGameTests();
+        level.Build();
         var t = Add<OutSideTriger>();
-        var rec = Add<OutSideReceiver>();
-        NotificationCenter.DefaultCenter.AddObserver(rec, "OutSide");
         var other = Add<BoxCollider>();
         t.SendMessage("OnTriggerEnter", other);
+        InGameTests.Run(5);
+        Assert.NotEqual("Accident!", level.ui.info.text);
+        Assert.Same(level.rule.userCar.transform, level.cam.target);
         other.tag = "Player";
         t.SendMessage("OnTriggerEnter", other);
-        Assert.Equal(1, rec.count);
+        InGameTests.Run(1.1f);
+        Assert.Equal("Accident!", level.ui.info.text);
+        Assert.NotSame(level.rule.userCar.transform, level.cam.target);
+        Assert.False(level.ui.fail.activeSelf);
+        InGameTests.Run(4);
+        Assert.True(level.ui.fail.activeSelf);
+        Assert.Equal(0, Time.timeScale);
     }
 
     [Fact]
