@@ -14,7 +14,7 @@ public class InGameTests
     internal SmoothFollow cam;
     InGameMission mission;
 
-    static GDEUserDataData User { get { return Main.Sington().GetUserData(); } }
+    internal static GDEUserDataData User { get { return Main.Sington().GetUserData(); } }
 
     static GameObject Child(Component parent, string name, bool active = true)
     {
@@ -37,7 +37,7 @@ public class InGameTests
         }
     }
 
-    static void Near(Vector3 expected, Vector3 actual)
+    internal static void Near(Vector3 expected, Vector3 actual)
     {
         Assert.True(Vector3.Distance(expected, actual) < 1e-3f, expected + " != " + actual);
     }

@@ -7,11 +7,10 @@ using UnityEngine.EventSystems;
 using UnityEngine.Rendering;
 using UnityEngine.UI;
 using Xunit;
+using static InGameTests;
 
 public class RewardsAndSceneTests
 {
-    static GDEUserDataData User { get { return Main.Sington().GetUserData(); } }
-
     static T Add<T>(string name = "o", bool active = true) where T : Component
     {
         var g = new GameObject(name);
@@ -22,11 +21,6 @@ public class RewardsAndSceneTests
     static PointerEventData At(float x, float y)
     {
         return new PointerEventData(null) { position = new Vector2(x, y) };
-    }
-
-    static void Near(Vector3 e, Vector3 a)
-    {
-        Assert.True(Vector3.Distance(e, a) < 1e-3f, e + " != " + a);
     }
 
     static Vector3 Rgb(Color c)
@@ -416,16 +410,16 @@ public class RewardsAndSceneTests
         var t = Add<OutSideTriger>();
         var other = Add<BoxCollider>();
         t.SendMessage("OnTriggerEnter", other);
-        InGameTests.Run(5);
+        Run(5);
         Assert.NotEqual("Accident!", level.ui.info.text);
         Assert.Same(level.rule.userCar.transform, level.cam.target);
         other.tag = "Player";
         t.SendMessage("OnTriggerEnter", other);
-        InGameTests.Run(1.1f);
+        Run(1.1f);
         Assert.Equal("Accident!", level.ui.info.text);
         Assert.NotSame(level.rule.userCar.transform, level.cam.target);
         Assert.False(level.ui.fail.activeSelf);
-        InGameTests.Run(4);
+        Run(4);
         Assert.True(level.ui.fail.activeSelf);
         Assert.Equal(0, Time.timeScale);
     }
