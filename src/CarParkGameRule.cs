@@ -130,8 +130,8 @@ public class CarParkGameRule : MonoBehaviour
         // Fades the black cover out over 5 seconds and then hides it.
         blackPanel.GetComponent<CanvasGroup>().DOFade(0, 5f).OnComplete(BlackPanelChangeOver);
 
-        // Level data is loaded only for normal levels. DetactTime still reads nowLevelData in
-        // every mode.
+        // Level data is loaded only for normal levels, the only ones whose star times DetactTime
+        // follows.
         if (!isFreeMode && !isCrareerMode)
         {
             nowLevelData = Main.Sington().GetNowLevelData(level);
@@ -348,7 +348,10 @@ public class CarParkGameRule : MonoBehaviour
         // Counts the scene objects tagged MissionPoint at start.
         missionCount = GameObject.FindGameObjectsWithTag("MissionPoint").Length;
 
-        StartCoroutine(DetactTime());
+        if (!isFreeMode && !isCrareerMode)
+        {
+            StartCoroutine(DetactTime());
+        }
 
         if (!ModeInfo.GetSington().IsInFreeMode && !ModeInfo.GetSington().IsInCareerMode)
         {
@@ -979,8 +982,9 @@ public class CarParkGameRule : MonoBehaviour
             });
 
             uiCtrl.SetGoodInfo(busRoadInfo.totalMissionPeopleCount * peopleRewardOnePeople, "x" + busRoadInfo.totalMissionPeopleCount.ToString() + ",x" + peopleRewardOnePeople);
-            // Saved for the video reward, which pays this same amount again.
-            bonusReward = ((int)time * nowLevelData.exmoney + busRoadInfo.totalMissionPeopleCount * peopleRewardOnePeople);
+            // Saved for the video reward, which pays the passenger money again, as the win screen
+            // then shows.
+            bonusReward = (busRoadInfo.totalMissionPeopleCount * peopleRewardOnePeople);
         }
 
        

@@ -125,9 +125,8 @@ public class FreeMissionLevel : MonoBehaviour
             {
                 while (removeList.Count > maxShowCount)
                 {
-                    // Multiplying by 100 and taking the modulo still yields an index below Count,
-                    // so any element can be dropped.
-                    index = (UnityEngine.Random.Range(0, removeList.Count) * 100) % removeList.Count;
+                    // Any element can be dropped.
+                    index = UnityEngine.Random.Range(0, removeList.Count);
                     GetOnAndOffBusNode item = removeList[index];
                     UnlockTypePanel.ToggleOjectActive(item, false);
                     removeList.RemoveAt(index);
@@ -146,7 +145,7 @@ public class FreeMissionLevel : MonoBehaviour
                 removeList[i] = item;
             }
 
-            currentShowItems.Clear();
+            // Points still shown stay in the list beside the new ones.
             currentShowItems.AddRange(removeList);
         }
     }   

@@ -34,9 +34,14 @@ public class Player : MonoBehaviour {
 		}
 
 
-		// Clears horizontal motion each frame but keeps y, so gravity builds speed while falling.
+		// Clears horizontal motion each frame; y is cleared only on the ground, so gravity builds
+		// speed while falling.
 		moveDirection.x=0;
 		moveDirection.z=0;
+		if(controller.isGrounded)
+		{
+			moveDirection.y=0;
+		}
 		moveDirection += transform.forward * simdleVelocity*speed;
 		moveDirection.y -= gravity * Time.deltaTime;
         

@@ -284,7 +284,7 @@ public class InGameTests
         ZallalinSDK.Instance().RewardAdReady = true;
         Engine.Frame(0.1f);
         ad.OnClickWatchVideo();
-        Assert.Equal(money + 60 * 2 + 3 * 100, User.money);
+        Assert.Equal(money + 3 * 100, User.money);
         Assert.Equal("300", rule.RewordText.text);
         Assert.Equal("600", ui.peopleMoney.text);
         Assert.False(ad.gameObject.activeSelf);
@@ -466,7 +466,8 @@ public class InGameTests
     public void QuittingFreeModeAsksThenShowsResults()
     {
         Engine.Reset();
-        Build(free: true);
+        // Free mode has no level data and so no star times to follow.
+        Assert.DoesNotContain("Error", Log(() => Build(free: true)));
         int money = User.money;
         NotificationCenter.DefaultCenter.PostNotification(rule, "TriggerCheckPoint");
         Assert.Equal(money + 20, User.money);

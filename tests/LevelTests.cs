@@ -76,6 +76,12 @@ public class LevelTests
         level.ShowNextMissions(new Vector3(200, 0, 0), true);
         Assert.Equal(new[] { copy }, level.preMissions);
         Assert.Equal(new[] { points[0] }, level.currentShowItems);
+
+        // A refill below maxShowCount - showNewMissionInterval keeps the points still shown.
+        level.maxShowCount = 3;
+        level.showNewMissionInterval = 1;
+        level.ShowNextMissions(Vector3.zero, false);
+        Assert.Equal(new[] { points[0], points[1], level.passagerPointList[3] }, level.currentShowItems);
     }
 
     [Fact]

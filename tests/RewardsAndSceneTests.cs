@@ -316,6 +316,11 @@ public class RewardsAndSceneTests
         v.Value = h.Value = 0;
         Engine.Frame(0.1f);
         Assert.Equal("Stand", p.animator.lastTrigger);
+        // On the ground the fall speed starts again from gravity alone.
+        p.GetComponent<CharacterController>().isGrounded = true;
+        float y = p.transform.position.y;
+        Engine.Frame(0.1f);
+        Assert.Equal(y - 0.2f, p.transform.position.y, 4);
     }
 
     // 28 scene effects

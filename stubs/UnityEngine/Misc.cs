@@ -43,6 +43,9 @@ namespace UnityEngine
 
     public partial class CharacterController : Collider
     {
+        // No ground is simulated: the host says whether the controller stands on something.
+        public bool isGrounded { get; set; }
+
         public CollisionFlags Move(Vector3 motion)
         {
             transform.position += motion;
