@@ -159,8 +159,8 @@ public class ItemBuyButton : MonoBehaviour
     /// </summary>
     private void SetLock()
     {
-        // Paint keeps its own colour at full alpha; wheels and cars fall through to half-grey with
-        // their icon sprite.
+        // Paint keeps its own colour at full alpha; wheels and cars show their icon sprite dimmed
+        // to half-grey.
         Color color = data.paintcolor;
         if (type == ItemType.paint)
         {
@@ -171,12 +171,14 @@ public class ItemBuyButton : MonoBehaviour
         {
             color = Color.white * 0.5f;
             color.a = 1;
+            paintColor.color = color;
             paintColor.sprite = Resources.Load<Sprite>("Icon/" + data.icon);
         }
         if (type == ItemType.car)
         {
             color = Color.white * 0.5f;
             color.a = 1;
+            paintColor.color = color;
             paintColor.sprite = Resources.Load<Sprite>("Icon/" + data.icon);
         }
         // The button is always dimmed to half-grey, opaque, whatever the type.

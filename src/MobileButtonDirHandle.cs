@@ -53,7 +53,7 @@ public class MobileButtonDirHandle : MonoBehaviour
 		}else if(isSub){
 			nowValue = Mathf.MoveTowards (nowValue, -1, responseSpeed * Time.deltaTime);
 		}else{
-			nowValue = Mathf.MoveTowards (nowValue, 0, responseSpeed * Time.deltaTime);
+			nowValue = Mathf.MoveTowards (nowValue, 0, returnToCentreSpeed * Time.deltaTime);
 		}
 		m_Axis.Value = nowValue;
 	}

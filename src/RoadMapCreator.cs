@@ -170,7 +170,7 @@ public class RoadMapCreator : MonoBehaviour {
     void CreatOne(){
 		int index = Random.Range (0, maps.Length);
 		// A tile whose difficulty has no count left is skipped and costs one try. A tile flagged
-		// with several difficulties uses up one of each.
+		// with several difficulties uses up one of each, and none when it is skipped.
 		if (maps [index].GetComponent<Map> ().easy) {
 			if(easyCountSave>0)
 			{easyCountSave--;}else
@@ -183,6 +183,7 @@ public class RoadMapCreator : MonoBehaviour {
 			if(mediumCountSave>0)
 			{mediumCountSave--;}else
 			{
+				if (maps [index].GetComponent<Map> ().easy) {easyCountSave++;}
 				return;
 			}
 		}
@@ -192,6 +193,8 @@ public class RoadMapCreator : MonoBehaviour {
 			if(hardCountSave>0)
 			{hardCountSave--;}else
 			{
+				if (maps [index].GetComponent<Map> ().easy) {easyCountSave++;}
+				if (maps [index].GetComponent<Map> ().medium) {mediumCountSave++;}
 				return;
 			}
 		}

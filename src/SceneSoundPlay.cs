@@ -3,7 +3,7 @@ using DarkTonic.MasterAudio;
 public class SceneSoundPlay : MonoBehaviour
 {
     public string soundName= "Water_OceanLoop";
-    void Start () {
+    void OnEnable () {
         // Loops the sound while this object is active. Disabling it stops every playing instance
         // of the sound.
         MasterAudio.PlaySound(soundName);
