@@ -348,13 +348,9 @@ public class CarParkGameRule : MonoBehaviour
         // Counts the scene objects tagged MissionPoint at start.
         missionCount = GameObject.FindGameObjectsWithTag("MissionPoint").Length;
 
-        if (!isFreeMode && !isCrareerMode)
-        {
-            StartCoroutine(DetactTime());
-        }
-
         if (!ModeInfo.GetSington().IsInFreeMode && !ModeInfo.GetSington().IsInCareerMode)
         {
+            StartCoroutine(DetactTime());
             InvokeRepeating("FreashLookTarget", 0.1f, 1);
         }
 
