@@ -17,12 +17,12 @@ namespace CnControls
 		public override void OnDrag (PointerEventData eventData)
 		{
 			base.OnDrag (eventData);
-			float z = HorizintalAxis.Value;
-			float zZ = VerticalAxis.Value;
-			float x = Mathf.Sign(z);
-			float y = Mathf.Sign(zZ);
-			HorizintalAxis.Value = x * SensitivityCurve.Evaluate(x * z);
-			VerticalAxis.Value = y * SensitivityCurve.Evaluate(y * zZ);
+			float horizontal = HorizintalAxis.Value;
+			float vertical = VerticalAxis.Value;
+			float horizontalSign = Mathf.Sign(horizontal);
+			float verticalSign = Mathf.Sign(vertical);
+			HorizintalAxis.Value = horizontalSign * SensitivityCurve.Evaluate(horizontalSign * horizontal);
+			VerticalAxis.Value = verticalSign * SensitivityCurve.Evaluate(verticalSign * vertical);
 		}
 	}
 }
