@@ -106,7 +106,7 @@ public class FreeMissionLevel : MonoBehaviour
         // showNewMissionInterval; with 10 and 3 that means fewer than 7 left.
         if (this.currentShowItems.Count == 0 || (maxShowCount > 0&&maxShowCount - showNewMissionInterval > this.currentShowItems.Count))
         {
-            var removeList = new List<GetOnAndOffBusNode>();
+            var newShowItems = new List<GetOnAndOffBusNode>();
 
             for (int i = 0; i < this.passagerPointList.Count; i++)
             {
@@ -114,39 +114,39 @@ public class FreeMissionLevel : MonoBehaviour
                 // minMissionPositionDistance from every point already taken, so list order decides
                 // which points win.
                 if (!preMissions.Contains(this.passagerPointList[i]) &&!this.currentShowItems.Contains(this.passagerPointList[i])
-                    &&GetNearstOneDistance(this.passagerPointList[i], removeList) > minMissionPositionDistance)
+                    &&GetNearstOneDistance(this.passagerPointList[i], newShowItems) > minMissionPositionDistance)
                 {
-                    removeList.Add(this.passagerPointList[i]);
+                    newShowItems.Add(this.passagerPointList[i]);
                 }
             }
 
          
             if (maxShowCount > 0)
             {
-                while (removeList.Count > maxShowCount)
+                while (newShowItems.Count > maxShowCount)
                 {
                     // Any element can be dropped.
-                    index = UnityEngine.Random.Range(0, removeList.Count);
-                    GetOnAndOffBusNode item = removeList[index];
+                    index = UnityEngine.Random.Range(0, newShowItems.Count);
+                    GetOnAndOffBusNode item = newShowItems[index];
                     UnlockTypePanel.ToggleOjectActive(item, false);
-                    removeList.RemoveAt(index);
+                    newShowItems.RemoveAt(index);
                 }
             }
 
 
-            for (int i = 0; i < removeList.Count; i++)
+            for (int i = 0; i < newShowItems.Count; i++)
             {
-                GetOnAndOffBusNode item = removeList[i] as GetOnAndOffBusNode;
+                GetOnAndOffBusNode item = newShowItems[i];
                 ToggleOjectActive(ref item, true);
 
                 // The item is passed by ref because a completed node is replaced by a fresh prefab
                 // instance, and both lists must hold the new object.
-                passagerPointList[passagerPointList.IndexOf(removeList[i])] = item;
-                removeList[i] = item;
+                passagerPointList[passagerPointList.IndexOf(newShowItems[i])] = item;
+                newShowItems[i] = item;
             }
 
             // Points still shown stay in the list beside the new ones.
-            currentShowItems.AddRange(removeList);
+            currentShowItems.AddRange(newShowItems);
         }
     }   
 
@@ -207,7 +207,7 @@ public class FreeMissionLevel : MonoBehaviour
     static float GetNearstOneDistance<T>(Vector3 worldPosition, List<T> list, T exceptItem) where T : Component
     {
         float minDis = 0;
-        var index = GetNearstOneIndex(worldPosition, list, exceptItem, out minDis);
+        GetNearstOneIndex(worldPosition, list, exceptItem, out minDis);
         return minDis;
 
     }
@@ -215,8 +215,7 @@ public class FreeMissionLevel : MonoBehaviour
     static int GetNearstOneIndex<T>(Vector3 worldPosition, List<T> list, T exceptItem = null) where T : Component
     {
         float minDis = 0;
-        var index = GetNearstOneIndex(worldPosition, list, exceptItem, out minDis);
-        return index;
+        return GetNearstOneIndex(worldPosition, list, exceptItem, out minDis);
     }
     /// <summary>
     /// Null entries and exceptItem are skipped; an empty list gives -1 and float.MaxValue, so a
