@@ -96,16 +96,16 @@ public class RandomActions : MonoBehaviour
     /// <returns></returns>
     public int GetRandomActionListIndex()
     {
-        // Unity's float Random.Range can return exactly 1. That value fails every "temp < y" test
+        // Unity's float Random.Range can return exactly 1. That value fails every "roll < y" test
         // below, so the method returns -1.
-        float temp = UnityEngine.Random.Range(0.0f, 1.0f);
+        float roll = UnityEngine.Random.Range(0.0f, 1.0f);
         for (int i = 0; i < actionRateList.Count; i++)
         {
-            Vector3 vector3 = actionRateList[i];
+            Vector3 slice = actionRateList[i];
             // A zero-weight entry has start equal to end, so it can never be chosen.
-            if (vector3.x <= temp)
+            if (slice.x <= roll)
             {
-                if (temp < actionRateList[i].y)
+                if (roll < slice.y)
                 {
                     return i;
                 }
@@ -198,7 +198,7 @@ public class RandomActions : MonoBehaviour
             firstRewardAction.weight = 0;
             // When the stored flag says the reward was already given, this only logs. The reward
             // still runs below.
-            if (!(!onlyFirstRandomReward || PlayerPrefs.GetInt(firstRandomRewardPrefsKey, 0) == 0))
+            if (onlyFirstRandomReward && PlayerPrefs.GetInt(firstRandomRewardPrefsKey, 0) != 0)
             {
                 Debug.LogError("First Reward Action is unavailable now", gameObject);
             }
