@@ -106,7 +106,7 @@ public class GarageUnlockCheck : MonoBehaviour
     private bool CoinUnlockAvailable(int coinCount, GDEUnLockItemData unLockItem)
     {
         // Coins equal to the price count as affordable: 100 coins against a price of 100 passes.
-        return UnlockTypePanel.CoinUnlockAvailable(unLockItem.unlockType) && !(coinCount < unLockItem.coin);
+        return UnlockTypePanel.CoinUnlockAvailable(unLockItem.unlockType) && coinCount >= unLockItem.coin;
     }
 
     void Start()
