@@ -467,10 +467,8 @@ public class Garage : ZallalinComponent {
             NotificationCenter.DefaultCenter.PostNotification(this, "ResetCamera");
         }
 
-        // Level 5 is treated as the upgrade cap; it is written out here instead of using
-        // fullUpgradeLevelValue.
-        upgradeTypePanel.SetUnlockType(GetNowCar().upgradeItem, UpgradeVehicleSuccess, cars[nowCar].nowLevel < 5);
-        if (cars[nowCar].nowLevel >= 5)
+        upgradeTypePanel.SetUnlockType(GetNowCar().upgradeItem, UpgradeVehicleSuccess, cars[nowCar].nowLevel < fullUpgradeLevelValue);
+        if (cars[nowCar].nowLevel >= fullUpgradeLevelValue)
         {
             UITween.ShowTween("UpgradeButton");
             UITween.ShowTween("UIUpdate");
@@ -490,12 +488,12 @@ public class Garage : ZallalinComponent {
         // Shown stat grows by speedAdd per level, e.g. speed 40, speedAdd 4, level 2 gives 48 out
         // of a max of 60.
         float tempSpeed = cars[nowCar].speed + cars[nowCar].nowLevel * cars[nowCar].speedAdd;
-        float tempMaxSpeed = cars[nowCar].speed + 5 * cars[nowCar].speedAdd;
+        float tempMaxSpeed = cars[nowCar].speed + fullUpgradeLevelValue * cars[nowCar].speedAdd;
         PropertyDisplayer.SetFullValue(speedPropertyDisplayer, fullSpeedValue);
         PropertyDisplayer.Fill(speedPropertyDisplayer, tempSpeed, tempMaxSpeed);
 
         float tempHandl = cars[nowCar].handl + cars[nowCar].nowLevel * cars[nowCar].handlAdd;
-        float tempMaxHandl = cars[nowCar].handl + 5 * cars[nowCar].handlAdd;
+        float tempMaxHandl = cars[nowCar].handl + fullUpgradeLevelValue * cars[nowCar].handlAdd;
         PropertyDisplayer.SetFullValue(handlePropertyDisplayer, fullHandleValue);
         PropertyDisplayer.Fill(handlePropertyDisplayer, tempHandl, tempMaxHandl);
     }
