@@ -277,9 +277,9 @@ public class CarParkGameRule : MonoBehaviour
 
         if (isFreeMode)
         {
-            var hehe = checkPointManager.GetTargetSpawnPoint();
-            carPosition = (hehe.position + Vector3.up * carInitUpOffset);
-            carRotation = hehe.rotation;
+            var spawnPoint = checkPointManager.GetTargetSpawnPoint();
+            carPosition = (spawnPoint.position + Vector3.up * carInitUpOffset);
+            carRotation = spawnPoint.rotation;
             // The first entry into free mode, or a stored position of zero, starts the bus at the
             // level's start node and saves that position. Later entries start at the checkpoint
             // manager's spawn point.
@@ -619,7 +619,7 @@ public class CarParkGameRule : MonoBehaviour
     public void randomPlayMusic()
     {
         string[] gamelist = new string[] { "game1", "game2", "game3" };
-        int index = UnityEngine.Random.Range(0, 3);
+        int index = UnityEngine.Random.Range(0, gamelist.Length);
         Debug.Log("gamelist:" + gamelist[index]);
 
         MasterAudio.StartPlaylist("PlaylistController", gamelist[index]);
@@ -1408,7 +1408,7 @@ public class CarParkGameRule : MonoBehaviour
 			var posForward = userCar.gameObject.transform.TransformPoint(Vector3.forward*10);
 			var dir = posForward - pos;
 			Debug.Log(dir);
-			userCar.gameObject.GetComponent<Rigidbody>().velocity = new Vector3(dir.x, dir.y, dir.z);
+			userCar.gameObject.GetComponent<Rigidbody>().velocity = dir;
 			Debug.Log(userCar.gameObject.GetComponent<Rigidbody>().velocity);
 		}
 		else
